@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Rider definition data; per-level values are kept in the lists.
+/// </summary>
+public class s_directer
+{
+	public int m_max_Leve;
+	public string m_name;
+	public string m_show_name;
+	
+	public float m_rmb;
+	
+	public float m_jinbi;
+	public float m_pinghen;
+	public float m_tili;
+	
+	public string m_msg;
+	
+	//黄金
+	public List<int> m_gold= new List<int>();
+	
+	public List<int> m_date1= new List<int>();
+	public List<int> m_date2= new List<int>();
+	public List<int> m_date3= new List<int>();
+	
+}
