@@ -649,8 +649,8 @@ public class autodrome : MonoBehaviour {
         //显示小地图ICON
         if (m_start_time == 0 && m_unit_points.Count == 0){//第一次生成
  			for (int i = 0; i < m_motos.Count; i++){
- 				GameObject _moto = m_motos[i];
- 				if(_moto == null){
+ 				GameObject _unit_moto = m_motos[i];
+ 				if(_unit_moto == null){
  					break;
                 }
                 GameObject _point;

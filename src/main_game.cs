@@ -54,9 +54,9 @@ public class main_game : MonoBehaviour {
 	public int m_teaching;//默认0
 	public long m_time;
 	#endregion
-	public ArrayList m_t_moto = new ArrayList();
-	public ArrayList m_t_map = new ArrayList();
-	public ArrayList m_t_directer = new ArrayList();
+	public List<s_moto> m_t_moto = new List<s_moto>();
+	public List<s_map> m_t_map = new List<s_map>();
+	public List<s_directer> m_t_directer = new List<s_directer>();
 	
 	public string m_load_name = "login";
 	

@@ -128,7 +128,7 @@ public class moto : MonoBehaviour {
 		// on the last waypoint.
 		if (autodrome.GetInstance().m_points.Count <= id)
 			id = 0;
-		return autodrome.GetInstance().m_points[id].transform.position;
+		return ((GameObject)autodrome.GetInstance().m_points[id]).transform.position;
 	}
 	/// <summary>
 	/// 更新目标点

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// The select screen: shows gold, stamina and the selected bike's and rider's levels.
+/// </summary>
+public class moto_show : MonoBehaviour {
+
+	public static moto_show self;
+	public UILabel m_gold_label;
+	public UILabel m_mass_label;
+	public UILabel m_moto_leve_label;
+	public UILabel m_dir_leve_label;
+
+	void Awake () {
+		self = this;
+	}
+
+	void Start () {
+		FristUpdateDate();
+	}
+
+	public void FristUpdateDate()
+	{
+		m_gold_label.text = sys.app.m_gold.ToString();
+		m_mass_label.text = sys.app.m_mass + "/100";
+		m_moto_leve_label.text = sys.app.m_moto_leve[sys.app.m_select_moto].ToString();
+		m_dir_leve_label.text = sys.app.m_dir[sys.app.m_select_dir].ToString();
+	}
+}
