@@ -662,7 +662,7 @@ public class autodrome : MonoBehaviour {
                 {
                     _point = Resources.Load("ui/npc_point") as GameObject;
                 }
-                Vector3 _pos = new Vector3(_moto.transform.position.x / m_minmap_size, _moto.transform.position.z / m_minmap_size, 0);
+                Vector3 _pos = new Vector3(_unit_moto.transform.position.x / m_minmap_size, _unit_moto.transform.position.z / m_minmap_size, 0);
 				GameObject _res = GameObject.Instantiate(_point) as GameObject;
 				_res.transform.parent = m_map_panel.transform;
 				_res.transform.localScale = new Vector3(2.5f,2.5f,0);
@@ -1094,8 +1094,8 @@ public class autodrome : MonoBehaviour {
 
 	/// <summary>
 	/// Tutorial steps start only after 5 seconds of race time. Each step waits 5 seconds, then
-	/// shows its panel and pauses, then enables one item until the player uses it. Step 0 jumps
-	/// straight to step 3, so only the boost step is ever shown after it.
+	/// shows its panel and pauses, then enables one item until the player uses it. Step 0 goes on
+	/// to step 1 (missile), then 2 (mine), then 3 (boost).
 	/// </summary>
 	public void ShowTeaching(){
 		if(m_start_time > 5)
@@ -1118,7 +1118,7 @@ public class autodrome : MonoBehaviour {
 			}else{
 				teach_panel.transform.FindChild("Step0").gameObject.SetActive(false);
 				teachPause = false;
-				teachStep = 3;
+				teachStep = 1;
 				teachTime = 0;
 			}
 			
