@@ -29,8 +29,8 @@ public class item_shop : MonoBehaviour {
 
     void gold_buy_bomb()
     {
-        // Strictly greater than the price, so gold exactly equal to the price is not enough.
-        if (sys.app.m_gold > m_item_game)
+        // Gold equal to the price is enough.
+        if (sys.app.m_gold >= m_item_game)
         { 
             sys.app.m_gold-=m_item_game;
             sys.app.m_item_0++;
@@ -44,7 +44,7 @@ public class item_shop : MonoBehaviour {
     }
     void gold_buy_missile()
     {
-        if (sys.app.m_gold > m_item_game)
+        if (sys.app.m_gold >= m_item_game)
         {
             sys.app.m_gold -= m_item_game;
             sys.app.m_item_1++;
@@ -55,7 +55,7 @@ public class item_shop : MonoBehaviour {
     }
     void gold_buy_upspeed()
     {
-        if (sys.app.m_gold > m_item_game)
+        if (sys.app.m_gold >= m_item_game)
         {
             sys.app.m_gold -= m_item_game;
             sys.app.m_item_2++;
