@@ -45,4 +45,69 @@ static class Game
 	{
 		return DateTime.Now.Ticks / 10000000;
 	}
+
+	/// <summary>Boots a player who has passed the tutorial (if taught) and starts a race on a track.</summary>
+	public static autodrome Race(int map, bool taught = true, Action prepare = null)
+	{
+		ToMenu();
+		if (taught)
+			sys.app.m_teaching = 1;
+		if (prepare != null)
+			prepare();
+		return Track(map);
+	}
+
+	/// <summary>
+	/// Loads a track as the select screen would, lets the race set itself up, then closes the intro
+	/// panel as the player does.
+	/// </summary>
+	public static autodrome Track(int map)
+	{
+		sys.app.m_select_map = map;
+		Application.LoadLevel(sys.app.m_t_map[map].m_name);
+		Frames(2);
+		autodrome race = autodrome.GetInstance();
+		Assert.True(race.plane_Panel.gameObject.activeSelf);
+		race.plane_Panel.gameObject.SetActive(false);
+		return race;
+	}
+
+	/// <summary>Runs the countdown out: the frame after it the race clock passes 4 s.</summary>
+	public static void Go()
+	{
+		while (autodrome.GetInstance().m_start_time < 4)
+			Engine.Step(Program.Frame);
+		Engine.Step(Program.Frame);
+	}
+
+	public static moto Bike(int index)
+	{
+		return autodrome.GetInstance().m_motos[index].GetComponent<moto>();
+	}
+
+	/// <summary>What the physics would send when a bike enters a trigger.</summary>
+	public static void Enter(GameObject trigger, moto bike)
+	{
+		trigger.SendMessage("OnTriggerEnter", bike.GetComponent<CharacterController>());
+	}
+
+	/// <summary>Carries a bike over waypoints 02..16 and back to 01, one a frame, then over the finish line.</summary>
+	public static void Lap(moto bike)
+	{
+		var points = autodrome.GetInstance().m_points;
+		for (int k = 1; k <= points.Count; k++)
+		{
+			bike.transform.position = ((GameObject)points[k % points.Count]).transform.position + new Vector3(0, 0.8f, 0);
+			Engine.Step(Program.Frame);
+		}
+		Enter(GameObject.Find("end"), bike);
+	}
+
+	/// <summary>Steps until the race's fade has run out and the results panel is open.</summary>
+	public static void ToResults()
+	{
+		for (int i = 0; i < 100 && !autodrome.GetInstance().accouts_panel.gameObject.activeSelf; i++)
+			Engine.Step(Program.Frame);
+		Assert.True(autodrome.GetInstance().accouts_panel.gameObject.activeSelf);
+	}
 }
