@@ -53,11 +53,6 @@ namespace UnityEngine
 			GameObject g = o as GameObject ?? ((Component)o).gameObject;
 			g.transform.root.gameObject.keep = true;
 		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
 	}
 
 	public sealed class GameObject : Object
