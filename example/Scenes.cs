@@ -142,9 +142,8 @@ public static class Scenes
 		a.m_missile = Add<UILabel>("Label", Obj("missile", main)).transform.parent.gameObject;
 		a.m_upspeed = Add<UILabel>("Label", Obj("upspeed", main)).transform.parent.gameObject;
 		a.m_item_panel = Add<UIPanel>("item_panel", main);
-		Children(a.m_item_panel.gameObject, "release_missile", "release_boom", "release_upspeed");
-		foreach (Transform t in new[] { a.m_item_panel.transform.GetChild(0), a.m_item_panel.transform.GetChild(1), a.m_item_panel.transform.GetChild(2) })
-			t.gameObject.SetActive(false);
+		foreach (string release in new[] { "release_missile", "release_boom", "release_upspeed" })
+			Obj(release, a.m_item_panel.gameObject, false);
 		a.m_left_button = Add<UISprite>("left", main, false);
 		a.m_right_button = Add<UISprite>("right", main, false);
 		a.m_not_gold = Add<UISprite>("not_gold", main, false);
