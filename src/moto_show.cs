@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The select screen: shows gold, stamina and the selected bike's and rider's levels.
+/// The select screen: shows gold, stamina and the selected bike's and rider's levels, and starts the selected track.
 /// </summary>
 public class moto_show : MonoBehaviour {
 
@@ -25,5 +25,20 @@ public class moto_show : MonoBehaviour {
 		m_mass_label.text = sys.app.m_mass + "/100";
 		m_moto_leve_label.text = sys.app.m_moto_leve[sys.app.m_select_moto].ToString();
 		m_dir_leve_label.text = sys.app.m_dir[sys.app.m_select_dir].ToString();
+	}
+
+	public void start_game(){
+		s_map m_map = sys.app.m_t_map [sys.app.m_select_map];
+		if (sys.app.m_mass <= m_map.m_CutMass) {
+			return;
+		}
+		if (sys.app.m_mass == 100 && sys.app.m_time < sys.app.get_tick ()) {
+			sys.app.m_time = sys.app.get_tick () + ((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId]-1];
+		}
+		if (sys.app.m_mass_cut == 1) {
+			sys.app.m_mass -= m_map.m_CutMass;
+		}
+		sys.app.save ();
+		Application.LoadLevel (m_map.m_name);
 	}
 }

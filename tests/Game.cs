@@ -58,8 +58,8 @@ static class Game
 	}
 
 	/// <summary>
-	/// Loads a track as the select screen would, lets the race set itself up, then closes the intro
-	/// panel as the player does.
+	/// Loads a track as moto_show.start_game does, without taking stamina, lets the race set itself
+	/// up, then closes the intro panel as the player does.
 	/// </summary>
 	public static autodrome Track(int map)
 	{

@@ -63,6 +63,36 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void StartGameOnTheSelectScreenTakesTheTrackStaminaAndStartsItOrStaysWhenTooLittleIsLeft()
+	{
+		string dir = Game.ToMenu();
+		Game.Find<login>("login").single_start();
+		Game.Frames(2);
+		sys.app.m_select_map = 4;
+		s_map map = sys.app.m_t_map[4];
+		sys.app.m_mass = map.m_CutMass;
+		sys.app.m_time = Game.Tick() + 1000;
+		Game.Find<moto_show>("moto_show").start_game();
+		Game.Frames(2);
+		Assert.Equal("select", Application.loadedLevelName);
+		Assert.Equal(map.m_CutMass, sys.app.m_mass);
+
+		sys.app.m_mass = 100;
+		sys.app.m_time = 0;
+		int interval = sys.app.m_t_directer[0].m_date3[sys.app.m_dir[0] - 1];
+		Game.Find<moto_show>("moto_show").start_game();
+		Assert.Equal(100 - map.m_CutMass, sys.app.m_mass);
+		Assert.InRange(sys.app.m_time, Game.Tick() + interval - 1, Game.Tick() + interval);
+		Game.Frames(2);
+		Assert.Equal(map.m_name, Application.loadedLevelName);
+		Assert.Equal(8, autodrome.GetInstance().m_motos.Count);
+		Assert.True(autodrome.GetInstance().plane_Panel.gameObject.activeSelf);
+		long due = sys.app.m_time;
+		Game.ToMenu(dir);
+		Assert.Equal(due, sys.app.m_time);
+	}
+
+	[Fact]
 	public void KefuMoreGamesAndUserIdFollowTheSdk()
 	{
 		foreach (string channel in new[] { "1000000", "0001582", "2000000", "3000000", "0002160", "0000001" })
