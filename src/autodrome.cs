@@ -986,7 +986,7 @@ public class autodrome : MonoBehaviour {
                     float _jmagn0 = _force.magnitude;
                     _force = m_motos[i].GetComponent<moto>().m_target_pos - m_motos[i].GetComponent<moto>().transform.position;
                     float _jmagn1 = _force.magnitude;
-                    if (_jmagn0 > _jmagn1)
+                    if (_jmagn0 < _jmagn1)
                     {
                         _moto_TT = m_motos[i];
                     }

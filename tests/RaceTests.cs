@@ -122,8 +122,11 @@ public class RaceTests
 		autodrome race = Game.Race(1);
 		s_map map = sys.app.m_t_map[1];
 		Game.Go();
+		// Laps don't end an elimination race, however many a fast bike rides.
+		for (int i = 0; i < 10; i++)
+			Game.Lap(Game.Bike(0));
 		Game.Bike(5).m_count = -10;
-		while (race.m_time < map.tt_time + map.ft_time - 0.1f)
+		for (int i = 0; i < 3000 && race.m_time < map.tt_time + map.ft_time - 0.1f; i++)
 			Game.Frames(1);
 		Assert.True(Game.Bike(5).gameObject.activeSelf);
 		Game.Frames(3);
@@ -133,7 +136,7 @@ public class RaceTests
 		Assert.Equal("第7名已被淘汰", race.m_last.transform.FindChild("Tip").GetComponent<UILabel>().text);
 
 		Game.Bike(0).m_count = -10;
-		while (race.m_time < map.tt_time * 2 + map.ft_time - 0.1f)
+		for (int i = 0; i < 3000 && race.m_time < map.tt_time * 2 + map.ft_time - 0.1f; i++)
 			Game.Frames(1);
 		Assert.False(Game.Bike(0).m_auto);
 		Game.Frames(6);
@@ -142,6 +145,25 @@ public class RaceTests
 		Game.ToResults();
 		Assert.Equal(8, sys.app.m_now_ranking);
 		Assert.True(account.self.Win_false.activeSelf);
+	}
+
+	[Fact]
+	public void EliminationPutsOutTheRearmostOfTwoRivalsOnTheSameLapAndWaypoint()
+	{
+		autodrome race = Game.Race(1);
+		Game.Go();
+		moto near = Game.Bike(3), far = Game.Bike(5);
+		foreach (moto m in new[] { near, far })
+		{
+			m.m_count = -10;
+			m.m_point_id = 4;
+			m.m_target_pos = new Vector3(0, 0, 0);
+		}
+		near.transform.position = new Vector3(0, 0, 10);
+		far.transform.position = new Vector3(0, 0, 20);
+		race.TaoTai();
+		Assert.True(near.gameObject.activeSelf);
+		Assert.False(far.gameObject.activeSelf);
 	}
 
 	[Fact]
