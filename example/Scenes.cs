@@ -206,6 +206,7 @@ public static class Scenes
 	static GameObject MotoOut()
 	{
 		GameObject g = Obj("moto_out");
+		g.layer = LayerMask.NameToLayer("moto");
 		g.AddComponent<CharacterController>();
 		moto m = g.AddComponent<moto>();
 		GameObject body = Obj("moto_bady", g);

@@ -53,6 +53,21 @@ public class RidingTests
 	}
 
 	[Fact]
+	public void ABikeThatAnotherBikeRunsIntoStopsButOtherTriggersDoNotStopIt()
+	{
+		Game.Race(0);
+		Game.Go();
+		Game.Frames(30);
+		moto player = Game.Bike(0);
+		float speed = player.m_speed;
+		Assert.True(speed > 0);
+		player.gameObject.SendMessage("OnTriggerEnter", GameObject.Find("add_speed").GetComponent<Collider>());
+		Assert.Equal(speed, player.m_speed);
+		player.gameObject.SendMessage("OnTriggerEnter", Game.Bike(1).GetComponent<CharacterController>());
+		Assert.Equal(0, player.m_speed);
+	}
+
+	[Fact]
 	public void RivalsGoRoundTheLoopAndAreHeldNearThePlayer()
 	{
 		autodrome race = Game.Race(0);
