@@ -33,7 +33,7 @@ public class moto_show : MonoBehaviour {
 			return;
 		}
 		if (sys.app.m_mass == 100 && sys.app.m_time < sys.app.get_tick ()) {
-			sys.app.m_time = sys.app.get_tick () + ((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId]-1];
+			sys.app.m_time = sys.app.get_tick () + sys.app.m_t_directer[sys.app.m_massMotoId].m_date3[sys.app.m_dir[sys.app.m_massMotoId]-1];
 		}
 		if (sys.app.m_mass_cut == 1) {
 			sys.app.m_mass -= m_map.m_CutMass;
