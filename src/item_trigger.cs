@@ -39,6 +39,7 @@ public class item_trigger : MonoBehaviour {
 
         transform.GetChild(0).gameObject.SetActive(false);
         transform.GetChild(1).gameObject.SetActive(false);
+        GetComponent<SphereCollider>().enabled = false;
     }
 	
 	// Update is called once per frame

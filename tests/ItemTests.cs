@@ -123,5 +123,6 @@ public class ItemTests
 		Assert.InRange(rival.m_item_id, 1, 3);
 		Assert.InRange(rival.m_release_time, 5, 9);
 		Assert.False(other.transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(other.GetComponent<SphereCollider>().enabled);
 	}
 }
