@@ -388,14 +388,14 @@ public class moto : MonoBehaviour {
 				float add_roate = Time.deltaTime * 100f;
 				if (m_dir == 1)
 				{/*左*/
-					if (Mathf.Abs(m_rotateSpeed) < m_max)
+					if (m_rotateSpeed < m_max)
 					{
 						m_rotateSpeed += add_roate;
 					}
 				}
 				else if (m_dir == 2)
 				{/*右*/
-					if (Mathf.Abs(m_rotateSpeed) < m_max)
+					if (m_rotateSpeed > -m_max)
 					{
 						m_rotateSpeed -= add_roate;
 					}
@@ -548,14 +548,14 @@ public class moto : MonoBehaviour {
 							moveDirection = moveDirection.normalized * 0;
 							m_speed = 0;
 						} else if (d < 2.5f) {
-							moveDirection = moveDirection.normalized * d / 2.5f;
+							moveDirection = moveDirection * d / 2.5f;
 						}
 					}else{
 						if (d < 1f) {
 							moveDirection = moveDirection.normalized * 0;
 							m_speed = 0;
 						} else if (d < 2.5f) {
-							moveDirection = moveDirection.normalized * d / 2.5f;
+							moveDirection = moveDirection * d / 2.5f;
 						}
 					}
 				}

@@ -45,6 +45,10 @@ public class RidingTests
 		race.controller_right();
 		Game.Frames(30);
 		Assert.InRange(player.m_rotateSpeed, -player.m_max - 4, -player.m_max);
+		float held = player.m_rotateSpeed;
+		race.controller_left();
+		Game.Frames(1);
+		Assert.True(player.m_rotateSpeed > held);
 		race.controller_release();
 		Game.Frames(30);
 		race.controller_left();
