@@ -121,7 +121,7 @@ public class PayManager : MonoBehaviour
 		{
 			sys.app.m_gold += 50000;
 			sys.app.m_gold -= 1000;
-			sys.app.m_mass += 30;
+			sys.app.m_mass = System.Math.Min(sys.app.m_mass + 30, 100);
 			nowPayId = -1;
             LogSender.self.sendConsumeLog(1, PayReason.Buy, 0, sys.app.m_select_map);
             LogSender.self.sendPaymentLog(10, PayReason.Buy, 0, sys.app.m_select_map);

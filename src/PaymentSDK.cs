@@ -81,6 +81,8 @@ public class PaymentSDK : MonoBehaviour
             {
                 return true;
             }
+            if (null == mJavaClass)
+                return false;
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))

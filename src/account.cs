@@ -76,7 +76,7 @@ public class account : MonoBehaviour {
 	}
 
 	public void restart_game(){
-		if (sys.app.m_mass <= ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_CutMass) {
+		if (sys.app.m_mass < ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_CutMass) {
 			ShopTiLi.SetActive(true);
 			if(sys.app.m_mass == 100){
 				ShopTiLi.transform.FindChild("Stretch").FindChild("Tili_Label").GetComponent<UILabel>().text = "100/100";
@@ -131,7 +131,7 @@ public class account : MonoBehaviour {
 		
 		if(sys.app.m_gold >= 1000){
 			sys.app.m_gold -= 1000;
-			sys.app.m_mass += 30;
+			sys.app.m_mass = System.Math.Min(sys.app.m_mass + 30, 100);
 			LogSender.self.sendConsumeLog(1, PayReason.Buy, 0, sys.app.m_select_map);
 			sys.app.save();
 		}else{

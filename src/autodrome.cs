@@ -542,6 +542,7 @@ public class autodrome : MonoBehaviour {
 		m_start_time                = 0;
 		m_time                      = 0;
 		m_start_time_label.text     = "3";
+		m_start_time_label.alpha    = 1;
         TT_Count                    = 0;
         fT_Time                     = FT_Time;
         t_time                      = 0;

@@ -29,7 +29,7 @@ public class moto_show : MonoBehaviour {
 
 	public void start_game(){
 		s_map m_map = sys.app.m_t_map [sys.app.m_select_map];
-		if (sys.app.m_mass <= m_map.m_CutMass) {
+		if (sys.app.m_mass < m_map.m_CutMass) {
 			return;
 		}
 		if (sys.app.m_mass == 100 && sys.app.m_time < sys.app.get_tick ()) {

@@ -70,12 +70,12 @@ public class MenuTests
 		Game.Frames(2);
 		sys.app.m_select_map = 4;
 		s_map map = sys.app.m_t_map[4];
-		sys.app.m_mass = map.m_CutMass;
+		sys.app.m_mass = map.m_CutMass - 1;
 		sys.app.m_time = Game.Tick() + 1000;
 		Game.Find<moto_show>("moto_show").start_game();
 		Game.Frames(2);
 		Assert.Equal("select", Application.loadedLevelName);
-		Assert.Equal(map.m_CutMass, sys.app.m_mass);
+		Assert.Equal(map.m_CutMass - 1, sys.app.m_mass);
 
 		sys.app.m_mass = 100;
 		sys.app.m_time = 0;

@@ -83,15 +83,15 @@ public class ResultsTests
 		Assert.Equal(100 - map.m_CutMass, sys.app.m_mass);
 		Game.Frames(2);
 
-		sys.app.m_mass = map.m_CutMass;
+		sys.app.m_mass = map.m_CutMass - 1;
 		account.self.restart_game();
 		GameObject shop = account.self.ShopTiLi;
 		Assert.True(shop.activeSelf);
-		Assert.Equal(map.m_CutMass + "/100", shop.transform.FindChild("Stretch").FindChild("Tili_Label").GetComponent<UILabel>().text);
+		Assert.Equal(map.m_CutMass - 1 + "/100", shop.transform.FindChild("Stretch").FindChild("Tili_Label").GetComponent<UILabel>().text);
 		Assert.True(shop.transform.FindChild("Stretch").FindChild("AddButton").FindChild("Background_buy").gameObject.activeSelf);
 		Assert.False(shop.transform.FindChild("Stretch").FindChild("AddButton").FindChild("tips").gameObject.activeSelf);
 		Game.Frames(2);
-		Assert.Equal(map.m_CutMass, sys.app.m_mass);
+		Assert.Equal(map.m_CutMass - 1, sys.app.m_mass);
 	}
 
 	[Fact]
@@ -110,7 +110,7 @@ public class ResultsTests
 		Assert.Equal(80, sys.app.m_mass);
 		JavaInterface.self.handleResult("1");
 		Assert.Equal(49000, sys.app.m_gold);
-		Assert.Equal(110, sys.app.m_mass);
+		Assert.Equal(100, sys.app.m_mass);
 
 		Game.Frames(1);
 		account.self.BuyTiLi();
