@@ -46,7 +46,7 @@ public class PayManager : MonoBehaviour
         else if (nowPayId == 3)
         {
             sys.app.m_gold += 50000;
-            sys.app.m_gold -= ((s_directer)sys.app.m_t_directer[sys.app.m_select_dir]).m_gold[0];
+            sys.app.m_gold -= sys.app.m_t_directer[sys.app.m_select_dir].m_gold[0];
             sys.app.m_dir[sys.app.m_select_dir] = 2;
             sys.app.m_moto_leve[2 * sys.app.m_select_dir] = 2;
             nowPayId = -1;
@@ -73,7 +73,7 @@ public class PayManager : MonoBehaviour
         }
         else if (nowPayId == 7)
         {
-            sys.app.m_dir[sys.app.m_select_dir] = ((s_directer)sys.app.m_t_directer[sys.app.m_select_dir]).m_max_Leve + 1;
+            sys.app.m_dir[sys.app.m_select_dir] = sys.app.m_t_directer[sys.app.m_select_dir].m_max_Leve + 1;
             nowPayId = -1;
             LogSender.self.sendPaymentLog(3, PayReason.Upgrade_Role, sys.app.m_dir[sys.app.m_select_dir], sys.app.m_select_map);
         }
@@ -129,7 +129,7 @@ public class PayManager : MonoBehaviour
 		else if (nowPayId == 15)
 		{
 			sys.app.m_gold += 50000;
-			sys.app.m_gold -= ((s_directer)sys.app.m_t_directer[sys.app.m_select_dir]).m_gold[sys.app.m_dir[sys.app.m_select_dir]];
+			sys.app.m_gold -= sys.app.m_t_directer[sys.app.m_select_dir].m_gold[sys.app.m_dir[sys.app.m_select_dir]];
 			sys.app.m_dir[sys.app.m_select_dir] ++;
 			nowPayId = -1;
             LogSender.self.sendPaymentLog(10, PayReason.Buy, 0, sys.app.m_select_map);
@@ -150,7 +150,7 @@ public class PayManager : MonoBehaviour
 		else if (nowPayId == 16)
 		{
 			sys.app.m_gold += 50000;
-			sys.app.m_gold -= ((s_moto)sys.app.m_t_moto[sys.app.m_select_moto]).m_gold[sys.app.m_moto_leve[sys.app.m_select_moto]];
+			sys.app.m_gold -= sys.app.m_t_moto[sys.app.m_select_moto].m_gold[sys.app.m_moto_leve[sys.app.m_select_moto]];
 			sys.app.m_moto_leve[sys.app.m_select_moto] ++;
 			nowPayId = -1;
             LogSender.self.sendPaymentLog(10, PayReason.Buy, 0, sys.app.m_select_map);

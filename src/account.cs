@@ -29,11 +29,11 @@ public class account : MonoBehaviour {
 		if(sys.app.m_now_ranking > 3){
 			gold_jl = 0;
 		}else{
-			gold_jl = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_reward[(sys.app.m_now_ranking)-1];
+			gold_jl = sys.app.m_t_map[sys.app.m_select_map].m_reward[(sys.app.m_now_ranking)-1];
 		}
 		m_gold_label_hd.text = sys.app.m_now_gold.ToString ();
-		m_gold_label_jl.text = gold_jl.ToString ()+"+"+(int)(((s_directer)sys.app.m_t_directer[sys.app.m_select_dir]).m_date2[sys.app.m_dir[sys.app.m_select_dir]-1]*gold_jl*0.01f);
-		sys.app.m_gold += sys.app.m_now_gold+gold_jl+(int)(((s_directer)sys.app.m_t_directer[sys.app.m_select_dir]).m_date2[sys.app.m_dir[sys.app.m_select_dir]-1]*gold_jl*0.01f);
+		m_gold_label_jl.text = gold_jl.ToString ()+"+"+(int)(sys.app.m_t_directer[sys.app.m_select_dir].m_date2[sys.app.m_dir[sys.app.m_select_dir]-1]*gold_jl*0.01f);
+		sys.app.m_gold += sys.app.m_now_gold+gold_jl+(int)(sys.app.m_t_directer[sys.app.m_select_dir].m_date2[sys.app.m_dir[sys.app.m_select_dir]-1]*gold_jl*0.01f);
         sys.app.m_score += sys.app.m_now_gold;
 
 		//最高分
@@ -68,7 +68,7 @@ public class account : MonoBehaviour {
 			Win_false.gameObject.SetActive (true);
 		}
 		sys.app.save ();
-        LogSender.self.sendPlayLog(Win_true.gameObject.activeSelf,sys.app.m_select_map, sys.app.m_select_dir, sys.app.m_dir[sys.app.m_select_dir], sys.app.m_select_moto, sys.app.m_moto_leve[sys.app.m_select_moto], count_dd, count_dl, count_js, gold_jl, (int)(((s_directer)sys.app.m_t_directer[sys.app.m_select_dir]).m_date2[sys.app.m_dir[sys.app.m_select_dir] - 1] * gold_jl * 0.01f));
+        LogSender.self.sendPlayLog(Win_true.gameObject.activeSelf,sys.app.m_select_map, sys.app.m_select_dir, sys.app.m_dir[sys.app.m_select_dir], sys.app.m_select_moto, sys.app.m_moto_leve[sys.app.m_select_moto], count_dd, count_dl, count_js, gold_jl, (int)(sys.app.m_t_directer[sys.app.m_select_dir].m_date2[sys.app.m_dir[sys.app.m_select_dir] - 1] * gold_jl * 0.01f));
 	}
 
 	public void continue_game(){
@@ -76,7 +76,7 @@ public class account : MonoBehaviour {
 	}
 
 	public void restart_game(){
-		if (sys.app.m_mass < ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_CutMass) {
+		if (sys.app.m_mass < sys.app.m_t_map[sys.app.m_select_map].m_CutMass) {
 			ShopTiLi.SetActive(true);
 			if(sys.app.m_mass == 100){
 				ShopTiLi.transform.FindChild("Stretch").FindChild("Tili_Label").GetComponent<UILabel>().text = "100/100";
@@ -91,13 +91,13 @@ public class account : MonoBehaviour {
 		}
 
 		if (sys.app.m_mass == 100 && sys.app.m_time < sys.app.get_tick ()) {
-			sys.app.m_time = sys.app.get_tick () + ((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId]-1];
+			sys.app.m_time = sys.app.get_tick () + sys.app.m_t_directer[sys.app.m_massMotoId].m_date3[sys.app.m_dir[sys.app.m_massMotoId]-1];
 		}
 		sys.app.play_mus(string.Empty);
 		if (sys.app.m_mass_cut == 1) {
-			sys.app.m_mass -= ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_CutMass ;
+			sys.app.m_mass -= sys.app.m_t_map[sys.app.m_select_map].m_CutMass ;
 		}
-		s_map m_map = sys.app.m_t_map [sys.app.m_select_map] as s_map;
+		s_map m_map = sys.app.m_t_map [sys.app.m_select_map];
 		mask.SetActive (true);
 		sys.app.save ();
 		Application.LoadLevel (m_map.m_name);

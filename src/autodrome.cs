@@ -91,27 +91,27 @@ public class autodrome : MonoBehaviour {
 	}
 
 	void Start () {
-		if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 0)
+		if(sys.app.m_t_map[sys.app.m_select_map].m_category == 0)
 		{
 			m_time_label.gameObject.SetActive(false);
 			m_quan_label.transform.localPosition = m_time_label.transform.localPosition;
 			m_quan_label.text = "圈数：";
 			m_ranking_label.text = "排名：";
 		}
-		else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 1)
+		else if(sys.app.m_t_map[sys.app.m_select_map].m_category == 1)
 		{
 			m_quan_label.gameObject.SetActive(false);
 			m_time_label.text = "淘汰计时：";
 			m_quan_label.text = "圈数：";
 			m_ranking_label.text = "排名：";
 		}
-		else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 2)
+		else if(sys.app.m_t_map[sys.app.m_select_map].m_category == 2)
 		{
 			m_ranking_label.gameObject.SetActive(false);
 			m_time_label.text = "计时：";
 			m_quan_label.text = "圈数：";
 		}
-		else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 3)
+		else if(sys.app.m_t_map[sys.app.m_select_map].m_category == 3)
 		{
 			m_quan_label.gameObject.SetActive(false);
 			m_time_label.text = "计时：";
@@ -119,22 +119,22 @@ public class autodrome : MonoBehaviour {
 		}
 
 
-		m_minmap_size   = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).min_map_size;
-		TT_Time         = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).tt_time;
-		FT_Time         = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).ft_time;
-		FL_Time         = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).fl_time;
-		XianShi_time    = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).xianshi_time;
+		m_minmap_size   = sys.app.m_t_map[sys.app.m_select_map].min_map_size;
+		TT_Time         = sys.app.m_t_map[sys.app.m_select_map].tt_time;
+		FT_Time         = sys.app.m_t_map[sys.app.m_select_map].ft_time;
+		FL_Time         = sys.app.m_t_map[sys.app.m_select_map].fl_time;
+		XianShi_time    = sys.app.m_t_map[sys.app.m_select_map].xianshi_time;
 		m_restart_autodrome = false;
 		fT_Time        = FT_Time;
 		m_cam = GameObject.Find("Camera");
 
-		if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 0)
+		if(sys.app.m_t_map[sys.app.m_select_map].m_category == 0)
 			plane_Panel.transform.FindChild ("Stretch").FindChild ("GameObject").FindChild ("Tip_cate").GetComponent<UISprite> ().spriteName = "hy-gq-tubiao1";
-		else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 1)
+		else if(sys.app.m_t_map[sys.app.m_select_map].m_category == 1)
 			plane_Panel.transform.FindChild ("Stretch").FindChild ("GameObject").FindChild ("Tip_cate").GetComponent<UISprite> ().spriteName = "hy-gq-tubiao3";
-		else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 2)
+		else if(sys.app.m_t_map[sys.app.m_select_map].m_category == 2)
 			plane_Panel.transform.FindChild ("Stretch").FindChild ("GameObject").FindChild ("Tip_cate").GetComponent<UISprite> ().spriteName = "hy-gq-tubiao4";
-		else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 3)
+		else if(sys.app.m_t_map[sys.app.m_select_map].m_category == 3)
 			plane_Panel.transform.FindChild ("Stretch").FindChild ("GameObject").FindChild ("Tip_cate").GetComponent<UISprite> ().spriteName = "hy-gq-tubiao2";
 	}
 
@@ -216,7 +216,7 @@ public class autodrome : MonoBehaviour {
 		m_motos             = new List<GameObject>();
 		m_points            = new ArrayList();
 		int _index          = 0;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map] as s_map;
+        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
 
         Debug.Log("start map" + sys.app.m_select_map);
         m_map_panel.transform.GetChild(0).GetComponent<UISprite >().spriteName = _map.m_minmap;
@@ -290,7 +290,7 @@ public class autodrome : MonoBehaviour {
 				_qizi.transform.localPosition = new Vector3(_swa.transform.position.x / m_minmap_size,_swa.transform.position.z / m_minmap_size,0) ;
 			}
 
-			s_moto _s_moto        = sys.app.m_t_moto[_moto_id] as s_moto;
+			s_moto _s_moto        = sys.app.m_t_moto[_moto_id];
 			_res = Resources.Load("moto/moto_out") as  GameObject;
 			if(_swa == null){
 				Debug.Log("摩托创建" + _index);
@@ -321,9 +321,9 @@ public class autodrome : MonoBehaviour {
 				// model's name. The reassigned stats are never applied, because the AI stats come
 				// from m_ai_Date instead.
 				if((int)sys.app.m_top_star[sys.app.m_select_map] < 3 ){
-					_s_moto = (sys.app.m_t_moto[_map.m_npc_moto] as s_moto);
+					_s_moto = sys.app.m_t_moto[_map.m_npc_moto];
 				}else{
-					_s_moto = (sys.app.m_t_moto[sys.app.m_select_moto] as s_moto);
+					_s_moto = sys.app.m_t_moto[sys.app.m_select_moto];
 				}
 
 				_moto.GetComponent<moto>().m_auto             = true;
@@ -334,9 +334,9 @@ public class autodrome : MonoBehaviour {
 				float _parameter = _parameters[_random];
 				// m_ai_Date is read as [0]=max speed, [1]=controllability, [2]=force, each scaled
 				// by the same factor. For example, 40 * 0.9 gives a max speed of 36.
-				_moto.GetComponent<moto>().m_controllability  = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_ai_Date[1] * _parameter;
-				_moto.GetComponent<moto>().m_max_speed        = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_ai_Date[0] * _parameter;
-				_moto.GetComponent<moto>().m_force            = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_ai_Date[2] * _parameter;
+				_moto.GetComponent<moto>().m_controllability  = sys.app.m_t_map[sys.app.m_select_map].m_ai_Date[1] * _parameter;
+				_moto.GetComponent<moto>().m_max_speed        = sys.app.m_t_map[sys.app.m_select_map].m_ai_Date[0] * _parameter;
+				_moto.GetComponent<moto>().m_force            = sys.app.m_t_map[sys.app.m_select_map].m_ai_Date[2] * _parameter;
 				_parameters.RemoveAt(_random);
 			}
 			_index += 1;
@@ -371,9 +371,9 @@ public class autodrome : MonoBehaviour {
 	{
 		// Bonus maps have no pickups. The tip panel is shown and the method returns on the first
 		// pass.
-		if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 3)
+		if(sys.app.m_t_map[sys.app.m_select_map].m_category == 3)
 		{
-			plane_Panel.transform.FindChild ("Stretch").FindChild ("GameObject").FindChild ("Tip").GetComponent<UILabel> ().text = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_tip;
+			plane_Panel.transform.FindChild ("Stretch").FindChild ("GameObject").FindChild ("Tip").GetComponent<UILabel> ().text = sys.app.m_t_map[sys.app.m_select_map].m_tip;
 			plane_Panel.gameObject.SetActive(true);
 			return ;
 		}
@@ -423,7 +423,7 @@ public class autodrome : MonoBehaviour {
         _items.Remove(_gameO_0);
 
     }
-    plane_Panel.transform.FindChild("Stretch").FindChild("GameObject").FindChild("Tip").GetComponent<UILabel>().text = ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_tip;
+    plane_Panel.transform.FindChild("Stretch").FindChild("GameObject").FindChild("Tip").GetComponent<UILabel>().text = sys.app.m_t_map[sys.app.m_select_map].m_tip;
     plane_Panel.gameObject.SetActive(true);
 }
 
@@ -553,7 +553,7 @@ public class autodrome : MonoBehaviour {
 			m_camera_speedline.SetActive(false);
 		}
 		//重打击 位置
-		s_map _map = sys.app.m_t_map[sys.app.m_select_map] as s_map;
+		s_map _map = sys.app.m_t_map[sys.app.m_select_map];
 		for (int i = 0; i < m_motos.Count; i++){
             GameObject _moto = m_motos[i];
             GameObject _swa = GameObject.Find(_map.m_swa + i);
@@ -692,7 +692,7 @@ public class autodrome : MonoBehaviour {
 				m_motos[0].transform.FindChild("moto_bady").GetChild(1).GetChild(0).GetComponent<Animation>().animation.CrossFade("Start");
 				sys.app.play_mus("sound/hff_game_bgm");
 					
-				if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 3)
+				if(sys.app.m_t_map[sys.app.m_select_map].m_category == 3)
 				{
 				m_last.transform.GetComponent<san>().nowState = 2;
 				m_last.gameObject.SetActive(true);
@@ -732,15 +732,15 @@ public class autodrome : MonoBehaviour {
         // Only two modes end here: timed (category 2) goes to GameOver_XianShi and laps (category
         // 0) to GameOver_JingSu. Elimination and bonus ignore m_arrive and end through TaoTai or
         // the FL_Time check instead.
-        if (_moto.GetComponent<moto>().m_arrive >= ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_round){//完成比赛
-            if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 2)
+        if (_moto.GetComponent<moto>().m_arrive >= sys.app.m_t_map[sys.app.m_select_map].m_round){//完成比赛
+            if (sys.app.m_t_map[sys.app.m_select_map].m_category == 2)
             {
                 if (_moto.GetComponent<moto>().m_auto)
                     return;
                 GameOver_XianShi();
                 return;
             }
-			else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 0)
+			else if(sys.app.m_t_map[sys.app.m_select_map].m_category == 0)
 			{
 				GameOver_JingSu();
 			}
@@ -750,7 +750,7 @@ public class autodrome : MonoBehaviour {
 			m_time += Time.deltaTime;
 			m_time_label.text = sys.app.get_time_text_min(m_time);
 
-			if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 1)//淘汰赛
+			if (sys.app.m_t_map[sys.app.m_select_map].m_category == 1)//淘汰赛
             {//刷新EndPoint
 				// The first elimination comes at TT_Time + FT_Time. After that fT_Time is 0, so
 				// one bike is removed every TT_Time seconds. For example, with TT 15 and FT 30,
@@ -766,7 +766,7 @@ public class autodrome : MonoBehaviour {
 
                 }
             }
-			else if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 2)//限时赛
+			else if (sys.app.m_t_map[sys.app.m_select_map].m_category == 2)//限时赛
 			{
 				if(m_time > XianShi_time)
 				{
@@ -786,7 +786,7 @@ public class autodrome : MonoBehaviour {
 				}
 
 			}
-			else if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 3)//福利赛
+			else if (sys.app.m_t_map[sys.app.m_select_map].m_category == 3)//福利赛
 			{
 				m_ranking_label.text = "奖励关卡";
 				if (m_time > FL_Time) 
@@ -800,7 +800,7 @@ public class autodrome : MonoBehaviour {
 			}
         }
 		//刷新进度
-        if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 1)
+        if (sys.app.m_t_map[sys.app.m_select_map].m_category == 1)
         {
             // The rank is 1 plus the number of rivals ahead. A rival is ahead if it has more laps,
             // or the same laps and a later waypoint, or the same waypoint and less distance to its
@@ -832,7 +832,7 @@ public class autodrome : MonoBehaviour {
                 }
             }
         }
-		else if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category != 2)
+		else if(sys.app.m_t_map[sys.app.m_select_map].m_category != 2)
         {
             for (int i = 1; i < m_motos.Count; i++)
             {
@@ -864,7 +864,7 @@ public class autodrome : MonoBehaviour {
         // The bonus mode skips the minimap because it has no markers. m_unit_points is built here
         // and must not be shorter than m_motos.
         for (int i = 0; i < m_motos.Count; i++){//刷新UI 
-			if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 3)
+			if(sys.app.m_t_map[sys.app.m_select_map].m_category == 3)
 				break;
 			GameObject _point = m_unit_points[i] as GameObject;
 			GameObject _unit_moto = m_motos[i];
@@ -899,12 +899,12 @@ public class autodrome : MonoBehaviour {
 			_show_speed = 0;
 		m_speed_label.text = _show_speed.ToString() + "KM/H";
 
-        if (_moto.GetComponent<moto>().m_arrive < ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_round)
+        if (_moto.GetComponent<moto>().m_arrive < sys.app.m_t_map[sys.app.m_select_map].m_round)
         {
-			if(((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 3 || ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category == 1)
+			if(sys.app.m_t_map[sys.app.m_select_map].m_category == 3 || sys.app.m_t_map[sys.app.m_select_map].m_category == 1)
 				m_quan_label.text = "圈数：  最大值";
 			else
-            	m_quan_label.text = "圈数  " + (_moto.GetComponent<moto>().m_arrive + 1) + "/" + ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_round ;
+            	m_quan_label.text = "圈数  " + (_moto.GetComponent<moto>().m_arrive + 1) + "/" + sys.app.m_t_map[sys.app.m_select_map].m_round ;
    
         }
         // The animation plays only when the rank changes. A drop to 1 plays TopOne, a better rank
@@ -1019,7 +1019,7 @@ public class autodrome : MonoBehaviour {
 
     private void GameOver_TaoTai()//淘汰結束
     {
-        if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category != 1)
+        if (sys.app.m_t_map[sys.app.m_select_map].m_category != 1)
             return;
 
         GameObject _moto = m_motos[0];
@@ -1027,22 +1027,22 @@ public class autodrome : MonoBehaviour {
         // A 1-second fade runs before the result panel opens. Setting m_auto also blocks any
         // further race logic.
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map] as s_map;
+        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
         sys.app.m_now_score = m_time;
         sys.app.m_now_ranking = m_ranking;
     }
 
 	private void GameOver_XianShi()//限时结束
     {
-        if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category != 2)
+        if (sys.app.m_t_map[sys.app.m_select_map].m_category != 2)
             return;
 
         GameObject _moto = m_motos[0];
         _moto.GetComponent<moto>().m_auto = true;
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map] as s_map;
+        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
 
-        if (_moto.GetComponent<moto>().m_arrive >= ((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_round)//完成比赛
+        if (_moto.GetComponent<moto>().m_arrive >= sys.app.m_t_map[sys.app.m_select_map].m_round)//完成比赛
         {
             // In the timed mode, finishing with more than 10 seconds to spare gives rank 1, more
             // than 5 gives rank 2, otherwise rank 3. Not finishing gives rank 7.
@@ -1069,26 +1069,26 @@ public class autodrome : MonoBehaviour {
 
 	private void GameOver_JingSu()
     {
-        if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category != 0)
+        if (sys.app.m_t_map[sys.app.m_select_map].m_category != 0)
             return;
 
         GameObject _moto = m_motos[0];
         _moto.GetComponent<moto>().m_auto = true;
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map] as s_map;
+        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
         sys.app.m_now_score = m_time;
         sys.app.m_now_ranking = m_ranking;
     }
 
 	private void GameOver_FuLi()
     {
-        if (((s_map)sys.app.m_t_map[sys.app.m_select_map]).m_category != 3)
+        if (sys.app.m_t_map[sys.app.m_select_map].m_category != 3)
             return;
 
         GameObject _moto = m_motos[0];
         _moto.GetComponent<moto>().m_auto = true;
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map] as s_map;
+        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
 	    sys.app.m_now_ranking = 1;
         m_ranking = 1;
     }

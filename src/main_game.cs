@@ -387,15 +387,15 @@ public class main_game : MonoBehaviour {
 			mFileStream.Close();
         }
 		#region
-		Debug.LogWarning("sys.app.m_massMotoId  : " + sys.app.m_massMotoId + "    |     "+ ((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1]);
+		Debug.LogWarning("sys.app.m_massMotoId  : " + sys.app.m_massMotoId + "    |     "+ sys.app.m_t_directer[sys.app.m_massMotoId].m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1]);
 		
 		// Stamina earned offline is the elapsed seconds divided by the refill interval for the
 		// selected driver's current level, where level n uses entry n-1 of m_date3. For example,
 		// 600 s elapsed with a 120 s interval gives 5 points. Integer division drops the
 		// remainder.
-		long dd = (get_tick() - m_time)/((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1];
+		long dd = (get_tick() - m_time)/sys.app.m_t_directer[sys.app.m_massMotoId].m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1];
 		
-		Debug.LogWarning("Time   :" + ((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1]);
+		Debug.LogWarning("Time   :" + sys.app.m_t_directer[sys.app.m_massMotoId].m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1]);
 		m_mass += (int)dd;
 		// m_nandu goes down by the same count and is floored at 0.
 		m_nandu -= (int)dd;
@@ -522,8 +522,8 @@ public class main_game : MonoBehaviour {
 		if(sys.app.m_mass < 100){
 			if(sys.app.m_time < sys.app.get_tick())
 			{
-				sys.app.m_time = sys.app.get_tick() + ((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1];
-				Debug.LogWarning("Time   :" + ((s_directer)sys.app.m_t_directer[sys.app.m_massMotoId]).m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1]);
+				sys.app.m_time = sys.app.get_tick() + sys.app.m_t_directer[sys.app.m_massMotoId].m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1];
+				Debug.LogWarning("Time   :" + sys.app.m_t_directer[sys.app.m_massMotoId].m_date3[sys.app.m_dir[sys.app.m_massMotoId] - 1]);
 				sys.app.m_mass ++;
 			}
 		}
