@@ -166,8 +166,7 @@ public class PaymentSDK : MonoBehaviour
     {
         if(null==mJavaClass)
             return true;
-        bool isM = mJavaClass.CallStatic<bool>("isMusicon");
-        return isM;
+        return mJavaClass.CallStatic<bool>("isMusicon");
     }
 
     public string getAbout()

@@ -1027,7 +1027,6 @@ public class autodrome : MonoBehaviour {
         // A 1-second fade runs before the result panel opens. Setting m_auto also blocks any
         // further race logic.
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
         sys.app.m_now_score = m_time;
         sys.app.m_now_ranking = m_ranking;
     }
@@ -1040,7 +1039,6 @@ public class autodrome : MonoBehaviour {
         GameObject _moto = m_motos[0];
         _moto.GetComponent<moto>().m_auto = true;
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
 
         if (_moto.GetComponent<moto>().m_arrive >= sys.app.m_t_map[sys.app.m_select_map].m_round)//完成比赛
         {
@@ -1075,7 +1073,6 @@ public class autodrome : MonoBehaviour {
         GameObject _moto = m_motos[0];
         _moto.GetComponent<moto>().m_auto = true;
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
         sys.app.m_now_score = m_time;
         sys.app.m_now_ranking = m_ranking;
     }
@@ -1088,7 +1085,6 @@ public class autodrome : MonoBehaviour {
         GameObject _moto = m_motos[0];
         _moto.GetComponent<moto>().m_auto = true;
         m_end_time = 1.0f;
-        s_map _map = sys.app.m_t_map[sys.app.m_select_map];
 	    sys.app.m_now_ranking = 1;
         m_ranking = 1;
     }

@@ -181,11 +181,11 @@ public class item_missile : MonoBehaviour {
             if (_d_y > 0)
             {
                 // Turn rate is capped at 60° per second.
-                _euler_y -= System.Convert.ToSingle(60 * Time.deltaTime);
+                _euler_y -= 60 * Time.deltaTime;
             }
             else if (_d_y < 0)
             {
-                _euler_y += System.Convert.ToSingle(60 * Time.deltaTime);
+                _euler_y += 60 * Time.deltaTime;
             }
 
             _euler_y = _euler_y % 360;

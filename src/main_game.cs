@@ -339,7 +339,6 @@ public class main_game : MonoBehaviour {
 		Debug.Log (Application.persistentDataPath);
         
 		FileStream mFileStream = new FileStream(Application.persistentDataPath + "//SaveBraraFen.dat", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-        BinaryWriter mWriter = new BinaryWriter(mFileStream);
         BinaryReader mReader = new BinaryReader(mFileStream);
         // An empty file means there is no save yet, so the defaults from Start are kept.
         if (mFileStream.Length == 0)
@@ -433,7 +432,6 @@ public class main_game : MonoBehaviour {
     {   
         FileStream mFileStream = new FileStream(Application.persistentDataPath + "//SaveBraraFen.dat", FileMode.OpenOrCreate, FileAccess.ReadWrite);
         BinaryWriter mWriter = new BinaryWriter(mFileStream);
-        BinaryReader mReader = new BinaryReader(mFileStream);
         mWriter.Write(m_select_moto);
         mWriter.Write(m_select_dir);
         mWriter.Write(m_select_wuqi);

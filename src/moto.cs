@@ -77,7 +77,7 @@ public class moto : MonoBehaviour {
 			m_front_wheel = moto.transform.GetChild(0).FindChild("s");
 			m_back_wheel = moto.transform.GetChild(0).FindChild("w");
 		} else {
-			m_up_speed_effect = moto.transform.FindChild("speedup"); ;
+			m_up_speed_effect = moto.transform.FindChild("speedup");
 			m_front_wheel = moto.transform.FindChild("s");
 			m_back_wheel = moto.transform.FindChild("w");
 		}
@@ -320,8 +320,7 @@ public class moto : MonoBehaviour {
 		RaycastHit hit;
 		if(Physics.Raycast(pos, new Vector3(0, -1f, 0), out hit)) {
 			if (hit.transform.gameObject.layer == m_road_layer) {
-				Vector3 temp = hit.point;
-				pos.y = temp.y + 0.8f;
+				pos.y = hit.point.y + 0.8f;
 				transform.position = pos;
 			}
 		}
@@ -348,9 +347,6 @@ public class moto : MonoBehaviour {
 			m_audio_moto_0.Play();
 			m_audio_moto_1.Play();
 		}
-		Vector3 target = new Vector3();
-		target = m_target_pos - transform.position;
-		target.y = 0;
 		float target_rot = (float)PointToAngle(transform.position, m_target_pos, 1.0f);
 		target_rot = (-target_rot / 3.14f) * 180f + 90f;
 		if (target_rot < 0) {
@@ -377,7 +373,6 @@ public class moto : MonoBehaviour {
 		}
 		float rot = target_rot - transform.localEulerAngles.y;
 		update_target_pos();//更新目标点
-		bool auto_driver = m_auto;
 		if (!m_auto) {
 			if (sys.app.m_controller == 0)
 			{/*重力感测转向*/
@@ -425,7 +420,7 @@ public class moto : MonoBehaviour {
 			// 400 pixels as the centre.
 			if (Application.platform == RuntimePlatform.WindowsEditor)
 			{
-				m_rotateSpeed = (400 - Input.mousePosition.x) * (float)0.3;
+				m_rotateSpeed = (400 - Input.mousePosition.x) * 0.3f;
 			}
 			if (Input.GetKeyUp(KeyCode.A))
 			{
@@ -441,7 +436,7 @@ public class moto : MonoBehaviour {
 				m_release_time -= Time.deltaTime;
 			}
 		}
-		if(auto_driver){
+		if(m_auto){
 			if(transform.gameObject.name != "player0"){
 				moto m = autodrome.GetInstance().m_motos[0].GetComponent<moto>();
 				// Progress is compared as laps times waypoint count plus waypoint index. A rival
@@ -577,14 +572,14 @@ public class moto : MonoBehaviour {
 				}
 				m_up_speed_effect.gameObject.SetActive(true);
 			} else {
-				if (transform.gameObject.name == "player0" && transform.FindChild("moto_bady").GetChild(0).GetChild(0).animation.IsPlaying("SpeedUP")) { ;
+				if (transform.gameObject.name == "player0" && transform.FindChild("moto_bady").GetChild(0).GetChild(0).animation.IsPlaying("SpeedUP")) {
 					transform.FindChild("moto_bady").GetChild(0).GetChild(0).animation.Play("Move");
 					transform.FindChild("moto_bady").GetChild(1).GetChild(0).animation.Play("Move");
 				}
 				m_up_speed_effect.gameObject.SetActive(false);
 			}
 			if (m_add_cam_z < m_add_speed_time) {
-				m_add_cam_z = m_add_cam_z += Time.deltaTime * 5f;
+				m_add_cam_z += Time.deltaTime * 5f;
 			}
 		} else {
 			if (m_add_cam_z > 0) {
