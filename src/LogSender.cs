@@ -57,22 +57,22 @@ public class LogSender : MonoBehaviour
     {
         if (!IsHaveInternet)
             return;
-        JsonData date = new JsonData();
-        date["logid"] = 1;
-        date["result"] = isSuccess ? 1 : 0;
-        date["deadRoadName"] = level;
-        date["HeroID"] = roleId + "_" + rolelevel + "_" + carId + "_" + carlevel;
-        date["itemCosts"] = props_dd + "_" + props_dl + "_" + props_js;
-        date["coin"] = coin_jl + "_" + coin_hd;
-		date["revieveCount"] = -1;
-        date["score"] = 0;
-        date["distance"] = 0;
-        date["device"] = SystemInfo.deviceModel.ToString();
-        string date1 = JsonMapper.ToJson(date);
-        Debug.Log("sendPlayLog:" + date1);
+        JsonData data = new JsonData();
+        data["logid"] = 1;
+        data["result"] = isSuccess ? 1 : 0;
+        data["deadRoadName"] = level;
+        data["HeroID"] = roleId + "_" + rolelevel + "_" + carId + "_" + carlevel;
+        data["itemCosts"] = props_dd + "_" + props_dl + "_" + props_js;
+        data["coin"] = coin_jl + "_" + coin_hd;
+		data["revieveCount"] = -1;
+        data["score"] = 0;
+        data["distance"] = 0;
+        data["device"] = SystemInfo.deviceModel.ToString();
+        string json = JsonMapper.ToJson(data);
+        Debug.Log("sendPlayLog:" + json);
         if (null != mJavaClass)
         {
-            mJavaClass.CallStatic("addRechargeLogT", date1,string.Empty);
+            mJavaClass.CallStatic("addRechargeLogT", json,string.Empty);
         }
     }
 	/// <summary>
@@ -94,16 +94,16 @@ public class LogSender : MonoBehaviour
     {
         if (!IsHaveInternet)
             return;
-        JsonData date = new JsonData();
-        date["logid"] = 2;
+        JsonData data = new JsonData();
+        data["logid"] = 2;
 
-        date["itemId"] = itemId;
-		date["HeroID"] =  (int)reason + "_" + goodsLevel + "_" + curGameLevel;
-        string date1 = JsonMapper.ToJson(date);
-        Debug.Log("sendConsumeLog:" + date1);
+        data["itemId"] = itemId;
+		data["HeroID"] =  (int)reason + "_" + goodsLevel + "_" + curGameLevel;
+        string json = JsonMapper.ToJson(data);
+        Debug.Log("sendConsumeLog:" + json);
         if (null != mJavaClass)
         {
-            mJavaClass.CallStatic("addRechargeLogT", date1, string.Empty);
+            mJavaClass.CallStatic("addRechargeLogT", json, string.Empty);
         }
     }
 
@@ -128,24 +128,24 @@ public class LogSender : MonoBehaviour
             return;
         try
         {
-            JsonData date = new JsonData();
-            date["logid"] = 3;
-            date["chargeId"] = chargeId;
+            JsonData data = new JsonData();
+            data["logid"] = 3;
+            data["chargeId"] = chargeId;
             try
             {
-                date["money"] = moneys[chargeId-1];
+                data["money"] = moneys[chargeId-1];
             }
             catch(Exception e)
             {
-                date["money"] = -1;
+                data["money"] = -1;
                 Debug.Log("sendPaymentLog Exception ===="+e.Message);
             }
-            date["HeroID"] = (int)reason + "_" + goodsLevel + "_" + curGameLevel;
-            string date1 = JsonMapper.ToJson(date);
-            Debug.Log("sendPaymentLog:" + date1);
+            data["HeroID"] = (int)reason + "_" + goodsLevel + "_" + curGameLevel;
+            string json = JsonMapper.ToJson(data);
+            Debug.Log("sendPaymentLog:" + json);
             if (null != mJavaClass)
             {
-                mJavaClass.CallStatic("addRechargeLogT", date1, string.Empty);
+                mJavaClass.CallStatic("addRechargeLogT", json, string.Empty);
             }
         }catch(Exception e)
         {

@@ -23,8 +23,8 @@ public class PaymentSDK : MonoBehaviour
 		{
 			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				string isSucc = mJavaClass.CallStatic<string>("getprice");
-				limitPrice = int.Parse(isSucc);
+				string price = mJavaClass.CallStatic<string>("getprice");
+				limitPrice = int.Parse(price);
 				if(isFreeVersion){
 					limitPrice = 0;
 				}

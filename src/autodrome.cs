@@ -726,7 +726,7 @@ public class autodrome : MonoBehaviour {
 		if(m_motos.Count <= 0)
 			return ;
 		int _userRanking = 1;
-		Vector3 _force;
+		Vector3 _to_target;
 		GameObject _moto = m_motos[0];
 
         // Only two modes end here: timed (category 2) goes to GameOver_XianShi and laps (category
@@ -820,11 +820,11 @@ public class autodrome : MonoBehaviour {
                     }
                     else if (_nmoto.GetComponent<moto>().m_point_id == _moto.GetComponent<moto>().m_point_id)
                     {
-                        _force = _moto.GetComponent<moto>().m_target_pos - _moto.GetComponent<moto>().transform.position;
-                        float _jmagn0 = _force.magnitude;
-                        _force = _nmoto.GetComponent<moto>().m_target_pos - _nmoto.GetComponent<moto>().transform.position;
-                        float _jmagn1 = _force.magnitude;
-                        if (_jmagn0 > _jmagn1)
+                        _to_target = _moto.GetComponent<moto>().m_target_pos - _moto.GetComponent<moto>().transform.position;
+                        float _dis0 = _to_target.magnitude;
+                        _to_target = _nmoto.GetComponent<moto>().m_target_pos - _nmoto.GetComponent<moto>().transform.position;
+                        float _dis1 = _to_target.magnitude;
+                        if (_dis0 > _dis1)
                         {
                             _userRanking += 1;
                         }
@@ -849,11 +849,11 @@ public class autodrome : MonoBehaviour {
                     }
                     else if (_nmoto.GetComponent<moto>().m_point_id == _moto.GetComponent<moto>().m_point_id)
                     {
-                        _force = _moto.GetComponent<moto>().m_target_pos - _moto.GetComponent<moto>().transform.position;
-                        float _jmagn0 = _force.magnitude;
-                        _force = _nmoto.GetComponent<moto>().m_target_pos - _nmoto.GetComponent<moto>().transform.position;
-                        float _jmagn1 = _force.magnitude;
-                        if (_jmagn0 > _jmagn1)
+                        _to_target = _moto.GetComponent<moto>().m_target_pos - _moto.GetComponent<moto>().transform.position;
+                        float _dis0 = _to_target.magnitude;
+                        _to_target = _nmoto.GetComponent<moto>().m_target_pos - _nmoto.GetComponent<moto>().transform.position;
+                        float _dis1 = _to_target.magnitude;
+                        if (_dis0 > _dis1)
                         {
                             _userRanking += 1;
                         }
@@ -983,11 +983,11 @@ public class autodrome : MonoBehaviour {
                 }
                 else if (_moto_TT.GetComponent<moto>().m_point_id == m_motos[i].GetComponent<moto>().m_point_id)
                 {
-                    Vector3 _force = _moto_TT.GetComponent<moto>().m_target_pos - _moto_TT.GetComponent<moto>().transform.position;
-                    float _jmagn0 = _force.magnitude;
-                    _force = m_motos[i].GetComponent<moto>().m_target_pos - m_motos[i].GetComponent<moto>().transform.position;
-                    float _jmagn1 = _force.magnitude;
-                    if (_jmagn0 < _jmagn1)
+                    Vector3 _to_target = _moto_TT.GetComponent<moto>().m_target_pos - _moto_TT.GetComponent<moto>().transform.position;
+                    float _dis0 = _to_target.magnitude;
+                    _to_target = m_motos[i].GetComponent<moto>().m_target_pos - m_motos[i].GetComponent<moto>().transform.position;
+                    float _dis1 = _to_target.magnitude;
+                    if (_dis0 < _dis1)
                     {
                         _moto_TT = m_motos[i];
                     }

@@ -131,13 +131,13 @@ public class item_missile : MonoBehaviour {
                 angle = 360 + angle;
             }
 			
-            float m_angle =Mathf.Abs(angle - transform.localEulerAngles.y);
+            float _d_angle =Mathf.Abs(angle - transform.localEulerAngles.y);
 			
             if (_p.magnitude < _last_dis)
             {//发现目标
                 // Only riders within 30° of the current heading can become the target, and the
                 // nearest of those wins.
-                if (m_angle < 30 || m_angle > (360 - 30))
+                if (_d_angle < 30 || _d_angle > (360 - 30))
 				{//在角度内
                     _last_goal = _moto_player;
 					_last_dis = _p.magnitude;

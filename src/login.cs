@@ -69,10 +69,10 @@ public class login : MonoBehaviour {
     {
         Debug.Log(Application.persistentDataPath);
         FileStream _file = new FileStream(Application.persistentDataPath + "//moto_login.dat", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-        BinaryWriter _br = new BinaryWriter(_file);
-        _br.Write(m_time);
-        _br.Write(m_day);
-        _br.Write(m_reward);
+        BinaryWriter _bw = new BinaryWriter(_file);
+        _bw.Write(m_time);
+        _bw.Write(m_day);
+        _bw.Write(m_reward);
         _file.Close();
     }
 	

@@ -213,7 +213,7 @@ public class main_game : MonoBehaviour {
             // malformed attribute.
             itemMoto.m_controllability = float.Parse(ele.GetAttribute("controllability"));
             itemMoto.m_speed = float.Parse(ele.GetAttribute("speed"));
-            itemMoto.m_farce = float.Parse(ele.GetAttribute("force"));
+            itemMoto.m_force = float.Parse(ele.GetAttribute("force"));
             itemMoto.m_name = ele.GetAttribute("name");
             itemMoto.m_show_name = ele.GetAttribute("show_name");
             itemMoto.m_rmb = float.Parse(ele.GetAttribute("rmb"));
@@ -251,43 +251,43 @@ public class main_game : MonoBehaviour {
         root = xml.DocumentElement;
         mNodeList = root.SelectNodes("map");
         foreach (XmlElement ele in mNodeList) {
-			s_map itemMoto = new s_map();
-            itemMoto.m_show_name = ele.GetAttribute("name_show");
-            itemMoto.m_show_Pic_name = ele.GetAttribute("m_show_Pic_name");
-            itemMoto.m_name = ele.GetAttribute("name");
-            itemMoto.m_point = ele.GetAttribute("point");
-            itemMoto.m_swa = ele.GetAttribute("swa");
-            itemMoto.m_npc_moto = int.Parse(ele.GetAttribute("npc_moto"));
-            itemMoto.m_gold = int.Parse(ele.GetAttribute("gold"));
-            itemMoto.m_minmap = ele.GetAttribute("min_map");
-			itemMoto.m_round = int.Parse( ele.GetAttribute("round"));
-			itemMoto.m_category = int.Parse( ele.GetAttribute("map_category"));
-			itemMoto.m_inJl = int.Parse( ele.GetAttribute("inJl"));
-			itemMoto.m_tip = ele.GetAttribute("m_tip");
-			itemMoto.m_CutMass = int.Parse( ele.GetAttribute("m_CutMass"));
-			itemMoto.min_map_size = int.Parse( ele.GetAttribute("min_map_size"));
-			itemMoto.tt_time = int.Parse( ele.GetAttribute("tt_time"));
-			itemMoto.ft_time = int.Parse( ele.GetAttribute("ft_time"));
-			itemMoto.fl_time = int.Parse( ele.GetAttribute("fl_time"));
-			itemMoto.xianshi_time = int.Parse( ele.GetAttribute("xianshi_time"));
+			s_map itemMap = new s_map();
+            itemMap.m_show_name = ele.GetAttribute("name_show");
+            itemMap.m_show_Pic_name = ele.GetAttribute("m_show_Pic_name");
+            itemMap.m_name = ele.GetAttribute("name");
+            itemMap.m_point = ele.GetAttribute("point");
+            itemMap.m_swa = ele.GetAttribute("swa");
+            itemMap.m_npc_moto = int.Parse(ele.GetAttribute("npc_moto"));
+            itemMap.m_gold = int.Parse(ele.GetAttribute("gold"));
+            itemMap.m_minmap = ele.GetAttribute("min_map");
+			itemMap.m_round = int.Parse( ele.GetAttribute("round"));
+			itemMap.m_category = int.Parse( ele.GetAttribute("map_category"));
+			itemMap.m_inJl = int.Parse( ele.GetAttribute("inJl"));
+			itemMap.m_tip = ele.GetAttribute("m_tip");
+			itemMap.m_CutMass = int.Parse( ele.GetAttribute("m_CutMass"));
+			itemMap.min_map_size = int.Parse( ele.GetAttribute("min_map_size"));
+			itemMap.tt_time = int.Parse( ele.GetAttribute("tt_time"));
+			itemMap.ft_time = int.Parse( ele.GetAttribute("ft_time"));
+			itemMap.fl_time = int.Parse( ele.GetAttribute("fl_time"));
+			itemMap.xianshi_time = int.Parse( ele.GetAttribute("xianshi_time"));
 
 			XmlNodeList mNodeList1 = ele.SelectNodes("performance");
             foreach (XmlElement ele1 in mNodeList1) {
-				itemMoto.m_performance.Add(float.Parse(ele1.GetAttribute("value")));
+				itemMap.m_performance.Add(float.Parse(ele1.GetAttribute("value")));
             }
 			
 			XmlNodeList mNodeList2 = ele.SelectNodes("reward");
             foreach (XmlElement ele1 in mNodeList2) {
-				itemMoto.m_reward.Add(int.Parse(ele1.GetAttribute("value")));
+				itemMap.m_reward.Add(int.Parse(ele1.GetAttribute("value")));
             }
             XmlNodeList mNodeList3 = ele.SelectNodes("dates");
             foreach (XmlElement ele1 in mNodeList3) {
-				itemMoto.m_ai_Date.Add(int.Parse(ele1.GetAttribute("value")));
+				itemMap.m_ai_Date.Add(int.Parse(ele1.GetAttribute("value")));
             }
 
-            Debug.Log("地图模板" + itemMoto.m_name);
-            Debug.Log("地图模板" + itemMoto.m_performance.Count);
-            this.m_t_map.Add(itemMoto);
+            Debug.Log("地图模板" + itemMap.m_name);
+            Debug.Log("地图模板" + itemMap.m_performance.Count);
+            this.m_t_map.Add(itemMap);
 
         }
 		
@@ -296,34 +296,34 @@ public class main_game : MonoBehaviour {
         root = xml.DocumentElement;
         mNodeList = root.SelectNodes("directer");
         foreach (XmlElement ele in mNodeList) {
-			s_directer itemMoto = new s_directer();
-            itemMoto.m_max_Leve = int.Parse(ele.GetAttribute("leve"));
-            itemMoto.m_name = ele.GetAttribute("name");
-            itemMoto.m_show_name = ele.GetAttribute("show_name");
-            itemMoto.m_rmb = float.Parse(ele.GetAttribute("rmb"));
-            itemMoto.m_tili = float.Parse(ele.GetAttribute("tili"));
-            itemMoto.m_jinbi = float.Parse(ele.GetAttribute("jinbi"));
-            itemMoto.m_pinghen = float.Parse(ele.GetAttribute("pinghen"));
-            itemMoto.m_msg = ele.GetAttribute("msg");
+			s_directer itemDirecter = new s_directer();
+            itemDirecter.m_max_Leve = int.Parse(ele.GetAttribute("leve"));
+            itemDirecter.m_name = ele.GetAttribute("name");
+            itemDirecter.m_show_name = ele.GetAttribute("show_name");
+            itemDirecter.m_rmb = float.Parse(ele.GetAttribute("rmb"));
+            itemDirecter.m_tili = float.Parse(ele.GetAttribute("tili"));
+            itemDirecter.m_jinbi = float.Parse(ele.GetAttribute("jinbi"));
+            itemDirecter.m_pinghen = float.Parse(ele.GetAttribute("pinghen"));
+            itemDirecter.m_msg = ele.GetAttribute("msg");
 
             XmlNodeList mNodeList1 = ele.SelectNodes("gold");
             foreach (XmlElement ele1 in mNodeList1) {
-				itemMoto.m_gold.Add(int.Parse(ele1.GetAttribute("value")));
+				itemDirecter.m_gold.Add(int.Parse(ele1.GetAttribute("value")));
             }
             XmlNodeList mNodeList2 = ele.SelectNodes("date1");
             foreach (XmlElement ele1 in mNodeList2) {
-				itemMoto.m_date1.Add(int.Parse(ele1.GetAttribute("value")));
+				itemDirecter.m_date1.Add(int.Parse(ele1.GetAttribute("value")));
             }
             XmlNodeList mNodeList3 = ele.SelectNodes("date2");
             foreach (XmlElement ele1 in mNodeList3) {
-				itemMoto.m_date2.Add(int.Parse(ele1.GetAttribute("value")));
+				itemDirecter.m_date2.Add(int.Parse(ele1.GetAttribute("value")));
             }
             XmlNodeList mNodeList4 = ele.SelectNodes("date3");
             foreach (XmlElement ele1 in mNodeList4) {
-				itemMoto.m_date3.Add(int.Parse(ele1.GetAttribute("value")));
+				itemDirecter.m_date3.Add(int.Parse(ele1.GetAttribute("value")));
             }
-            Debug.Log("车手模板" + itemMoto.m_name);
-            this.m_t_directer.Add(itemMoto);
+            Debug.Log("车手模板" + itemDirecter.m_name);
+            this.m_t_directer.Add(itemDirecter);
         }
 		
 		text = Resources.Load("t_common") as TextAsset;

@@ -10,7 +10,7 @@ public class s_moto
 	public string m_show_name;
 	public float m_speed;
 	public float m_controllability;
-	public float m_farce;
+	public float m_force;
 	
 	public float m_rmb;
 	
