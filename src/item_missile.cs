@@ -36,11 +36,11 @@ public class item_missile : MonoBehaviour {
 	     {  
 	         if(APoint.z > AOrigin.z)
 	         {  
-	             return 90f / 180f * 3.1415927f;  
+	             return 90f / 180f * Mathf.PI;  
 	         }
 	         else
 	         { 
-	             return 270f / 180f * 3.1415927f;
+	             return 270f / 180f * Mathf.PI;
 	         } 
 	     }
 	     else if (APoint.z == AOrigin.z)
@@ -51,7 +51,7 @@ public class item_missile : MonoBehaviour {
 	         }
 	         else
 	         { 
-	             return 180f / 180f * 3.1415927f;
+	             return 180f / 180f * Mathf.PI;
 	         } 
 	     }
 	     else
@@ -59,15 +59,15 @@ public class item_missile : MonoBehaviour {
 	         float ATan = Mathf.Atan((AOrigin.z - APoint.z) / (AOrigin.x - APoint.x) * AEccentricity);  
 	         if ((APoint.x < AOrigin.x) && (APoint.z > AOrigin.z))
 	         {
-	             return (ATan + 180f / 180f * 3.1415927f);  
+	             return (ATan + 180f / 180f * Mathf.PI);  
 	         }
 	         else if ((APoint.x < AOrigin.x) && (APoint.z < AOrigin.z))
 	         {
-	             return (ATan + 180f / 180f * 3.1415927f);  
+	             return (ATan + 180f / 180f * Mathf.PI);  
 	         }
 	         else if ((APoint.x > AOrigin.x) && (APoint.z < AOrigin.z))
 	         {
-	             return (ATan + 360f / 180f * 3.1415927f);  
+	             return (ATan + 360f / 180f * Mathf.PI);  
 	         }
 	         else
 	         {
